@@ -106,8 +106,8 @@ public static class Scenes
         c.aus = o.AddComponent<AudioSource>();
         c.deaths = o.AddComponent<AudioSource>();
         c.eats = o.AddComponent<AudioSource>();
-        Sensor(o, 0, 0.12f, 0.05f).AddComponent<frontcol>();
-        Sensor(o, -0.12f, 0, 0.05f).AddComponent<sidecol>();
+        Sensor(o, 0, 0.12f, 0.1f).AddComponent<frontcol>();
+        Sensor(o, -0.12f, 0, 0.1f).AddComponent<sidecol>();
         o.SetActive(false);
         return o;
     }

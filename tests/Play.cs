@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 // The engine is one static world, so the tests run one at a time.
@@ -31,6 +32,24 @@ static class Play
     public static void ClickCell(int x, int y)
     {
         Aim(x, y);
+        Input.Click();
+        Frames(1);
+    }
+
+    /// <summary>The active objects of the scene that carry a T: the enemies, not their templates.</summary>
+    public static List<T> Live<T>() where T : Component
+    {
+        var found = new List<T>();
+        foreach (GameObject o in Engine.objects)
+            if (o.activeSelf && o.GetComponent<T>() != null) found.Add(o.GetComponent<T>());
+        return found;
+    }
+
+    /// <summary>Puts the enemies in front of the player, then clicks once they touch the hitbox.</summary>
+    public static void Strike(params Component[] enemies)
+    {
+        foreach (Component e in enemies) e.transform.position = Scenes.Player.hitterbox.transform.position;
+        Frames(1);
         Input.Click();
         Frames(1);
     }
