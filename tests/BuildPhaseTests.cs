@@ -69,6 +69,17 @@ public class BuildPhaseTests
     }
 
     [Fact]
+    public void TheHouseStopsAPlayerWalkingIntoIt()
+    {
+        playermovement p = Play.Game();
+        Input.Hold("a");
+        Play.Frames(100);
+        Vector3 at = p.transform.position;
+        Assert.InRange(at.x, 11.16f, 11.2f);
+        Assert.Equal(11f, at.y, 4);
+    }
+
+    [Fact]
     public void CameraSitsAQuarterOfTheWayToTheMouse()
     {
         playermovement p = Play.Game();
