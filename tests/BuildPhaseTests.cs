@@ -133,13 +133,19 @@ public class BuildPhaseTests
     static float[] Alphas(playermovement p) =>
         new[] { p.UIaxe.color.a, p.UIhammer.color.a, p.UIfenceh.color.a, p.UIfencev.color.a, p.UIfield.color.a };
 
+    static int TreeLeftOfTheClearing(generate map)
+    {
+        int x = 44;
+        while (map.map[x, 50] != 1) x--;
+        return x;
+    }
+
     [Fact]
     public void ToolsCutBuildAndRemoveForTheirPrice()
     {
         playermovement p = Play.Game();
         generate map = p.maphandler;
-        int tree = 44;
-        while (map.map[tree, 50] != 1) tree--;
+        int tree = TreeLeftOfTheClearing(map);
         Play.ClickCell(tree, 50);
         Assert.Equal((0, 200), (map.map[tree, 50], p.money));
         Input.Press("3");
@@ -163,8 +169,7 @@ public class BuildPhaseTests
     {
         playermovement p = Play.Game();
         generate map = p.maphandler;
-        int tree = 44;
-        while (map.map[tree, 50] != 1) tree--;
+        int tree = TreeLeftOfTheClearing(map);
         Play.ClickCell(53, 53);
         Play.ClickCell(48, 48);
         Input.Press("2");

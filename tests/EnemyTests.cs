@@ -8,10 +8,7 @@ public class EnemyTests
     /// <summary>Starts a fight with no thieves, keeps one eater at cell (x, y) and sends the others to the far corner.</summary>
     static cuuks LoneEater(int x, int y)
     {
-        playermovement p = Play.Game();
-        p.money = 0;
-        Input.Press("g");
-        Play.Frames(1);
+        Play.Fight(0);
         var eaters = Play.Live<cuuks>();
         foreach (cuuks other in eaters) other.transform.position = new Vector3(0, 0, -2);
         eaters[0].transform.position = new Vector3(0.22f * x, 0.22f * y, -2);
@@ -38,6 +35,23 @@ public class EnemyTests
     }
 
     [Fact]
+    public void ATurningEaterTriesTheStraightPathAfterASecondThenEveryThree()
+    {
+        cuuks eater = LoneEater(48, 30);
+        Play.Frames(1);
+        eater.fronttrig();
+        Play.Frames(45);
+        Assert.Equal(-315f, eater.transform.eulerAngles.z, 3);
+        Play.Frames(10);
+        Assert.Equal(0f, eater.transform.eulerAngles.z, 3);
+        eater.fronttrig();
+        Play.Frames(140);
+        Assert.NotEqual(0f, eater.transform.eulerAngles.z);
+        Play.Frames(12);
+        Assert.Equal(0f, eater.transform.eulerAngles.z, 3);
+    }
+
+    [Fact]
     public void AFenceStopsAnEaterThatTurnsAndGoesAroundIt()
     {
         cuuks eater = LoneEater(48, 45);
@@ -60,10 +74,7 @@ public class EnemyTests
     [Fact]
     public void AThiefStopsAtTheHouseAndSteals10EachSecondUntilItDies()
     {
-        playermovement p = Play.Game();
-        p.money = 25;
-        Input.Press("g");
-        Play.Frames(1);
+        playermovement p = Play.Fight(25);
         zaglis thief = Play.Live<zaglis>().Single();
         thief.transform.position = new Vector3(0.22f * 50, 0.22f * 53, -2);
         for (int frame = 0; frame < 300 && p.money == 25; frame++) Play.Frames(1);

@@ -7,10 +7,7 @@ public class FightTests
     [Fact]
     public void GBringsTenEatersPerFieldAndAThiefPer25MoneyOnTreeCells()
     {
-        playermovement p = Play.Game();
-        p.money = 100;
-        Input.Press("g");
-        Play.Frames(1);
+        playermovement p = Play.Fight(100);
         var eaters = Play.Live<cuuks>();
         var thieves = Play.Live<zaglis>();
         Assert.Equal((10, 4, "14"), (eaters.Count, thieves.Count, p.e.text));
@@ -29,9 +26,7 @@ public class FightTests
     [Fact]
     public void SwingsKillAnEaterInTwoHitsAndAThiefInThreeEachCountedOnce()
     {
-        playermovement p = Play.Game();
-        Input.Press("g");
-        Play.Frames(1);
+        playermovement p = Play.Fight(250);
         cuuks eater = Play.Live<cuuks>()[0];
         zaglis thief = Play.Live<zaglis>()[0];
         Input.Click();

@@ -15,6 +15,16 @@ static class Play
         return Scenes.Player;
     }
 
+    /// <summary>Starts the game, sets the money and presses G.</summary>
+    public static playermovement Fight(int money)
+    {
+        playermovement p = Game();
+        p.money = money;
+        Input.Press("g");
+        Frames(1);
+        return p;
+    }
+
     public static void Frames(int n)
     {
         while (n-- > 0) Engine.Frame();
