@@ -68,24 +68,25 @@ namespace UnityEngine
         {
             bodies.RemoveAll(b => b.destroyed);
             colliders.RemoveAll(c => c.destroyed);
-            List<Collider2D> walls = colliders.FindAll(c => c.live && !c.isTrigger && c.body is null);
+            // What a collider belongs to, and whether it is live, does not change within a step.
+            List<Collider2D> solids = colliders.FindAll(c => c.live && !c.isTrigger);
+            List<Rigidbody2D> owners = solids.ConvertAll(c => c.body);
             foreach (Rigidbody2D b in bodies)
             {
                 if (!b.gameObject.activeInHierarchy) continue;
                 b.velocity = b.velocity * (1 / (1 + b.drag * Engine.step));
                 if (Math.Sqrt(b.velocity.x * b.velocity.x + b.velocity.y * b.velocity.y) < sleep) b.velocity = new Vector3(0, 0, 0);
                 Vector3 move = b.velocity * Engine.step;
-                if (!Blocked(b, move, walls)) b.transform.position = b.transform.position + move;
+                if (!Blocked(b, move, solids, owners)) b.transform.position = b.transform.position + move;
             }
 
             var now = new HashSet<(Collider2D, Collider2D)>();
             foreach (Collider2D t in colliders)
             {
                 if (!t.live || !t.isTrigger) continue;
-                foreach (Collider2D s in colliders)
-                {
-                    if (s.live && !s.isTrigger && !ReferenceEquals(t.body, s.body) && t.Overlaps(s, new Vector3())) now.Add((t, s));
-                }
+                Rigidbody2D owner = t.body;
+                for (int i = 0; i < solids.Count; i++)
+                    if (!ReferenceEquals(owner, owners[i]) && t.Overlaps(solids[i], new Vector3())) now.Add((t, solids[i]));
             }
             foreach (var pair in touching)
                 if (!now.Contains(pair)) Tell(pair, "OnTriggerExit2D");
@@ -94,14 +95,17 @@ namespace UnityEngine
             touching = now;
         }
 
-        /// <summary>A step is not taken when it would bring a solid collider of the body into a wall's.</summary>
-        static bool Blocked(Rigidbody2D b, Vector3 move, List<Collider2D> walls)
+        /// <summary>
+        /// A step is not taken when it would bring a solid collider of the body into a wall's, a solid
+        /// collider that has no body.
+        /// </summary>
+        static bool Blocked(Rigidbody2D b, Vector3 move, List<Collider2D> solids, List<Rigidbody2D> owners)
         {
-            foreach (Collider2D c in colliders)
+            for (int i = 0; i < solids.Count; i++)
             {
-                if (!c.live || c.isTrigger || !ReferenceEquals(c.body, b)) continue;
-                foreach (Collider2D w in walls)
-                    if (c.Overlaps(w, move) && !c.Overlaps(w, new Vector3())) return true;
+                if (!ReferenceEquals(owners[i], b)) continue;
+                for (int w = 0; w < solids.Count; w++)
+                    if (owners[w] is null && solids[i].Overlaps(solids[w], move) && !solids[i].Overlaps(solids[w], new Vector3())) return true;
             }
             return false;
         }
