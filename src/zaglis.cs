@@ -63,8 +63,9 @@ public class zaglis : MonoBehaviour
     }
 
     public void startstealing(){
-        state=1;
-        
+        if (state!=2){
+            state=1;
+        }
     }
 
     public void die(){

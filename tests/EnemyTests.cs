@@ -91,4 +91,23 @@ public class EnemyTests
         Play.Frames(100);
         Assert.Equal(-5, p.money);
     }
+
+    [Fact]
+    public void AThiefKilledJustShortOfTheHouseCoastsIntoItAndStillVanishes()
+    {
+        playermovement p = Play.Fight(25);
+        zaglis thief = Play.Live<zaglis>().Single();
+        thief.transform.position = new Vector3(0.22f * 50, 0.22f * 53, -2);
+        // Walking south, its steal sensor is 0.12 ahead; stop when it is 0.02 short of the house.
+        Vector3 d;
+        do
+        {
+            Play.Frames(1);
+            d = thief.transform.position - new Vector3(0.22f * 49.5f, 0.22f * 49.5f + 0.12f, -2);
+        } while (Math.Sqrt(d.x * d.x + d.y * d.y) > 0.22 + 0.05 + 0.02);
+        thief.reducehp(6);
+        Play.Frames(100);
+        Assert.Empty(Play.Live<zaglis>());
+        Assert.Equal(25, p.money);
+    }
 }
