@@ -28,11 +28,11 @@ public class enemyhandler : MonoBehaviour
     public void startfight()
     {
         //parvieno nauda uz cukulaam un lavam
-        int nudacuk=player.money/25;
-        int nudazog=map.fields.Count*10;
-        enemies=nudacuk+nudazog;
+        int numzog=player.money/25;
+        int numcuk=map.fields.Count*10;
+        enemies=numzog+numcuk;
 
-        for (int i=0 ; i<nudazog ; i++)
+        for (int i=0 ; i<numcuk ; i++)
         {
             bool pielikts=false;
             // Needs at least one map cell with value 1, or the retry never ends.
@@ -49,7 +49,7 @@ public class enemyhandler : MonoBehaviour
             }
         }
 
-        for (int i=0 ; i<nudacuk ; i++)
+        for (int i=0 ; i<numzog ; i++)
         {
             bool pielikts=false;
             while(!pielikts)
