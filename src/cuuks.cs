@@ -90,9 +90,9 @@ public class cuuks : MonoBehaviour
         }
         int i=UnityEngine.Random.Range(0,num);
         goalnum=i;
-        int jau=int.Parse(maphandler.fields[i])/1000;
-        int lau=int.Parse(maphandler.fields[i])%1000;
-        return (jau,lau);
+        int destx=int.Parse(maphandler.fields[i])/1000;
+        int desty=int.Parse(maphandler.fields[i])%1000;
+        return (destx,desty);
     }
 
     public void reducehp(int amount){
@@ -251,12 +251,12 @@ public class cuuks : MonoBehaviour
                 anim.Play("move");
                 eattime=Time.time*1000;
                 //brauc pa virziena kuram esi pagrieties + 90grd
-                double puaz=Math.PI*(cuks.transform.eulerAngles.z+90)/180;
+                double siderad=Math.PI*(cuks.transform.eulerAngles.z+90)/180;
 
-                float xvel=speed*(float)Math.Sin(puaz);
-                float yvel=speed*(float)Math.Cos(puaz);
+                float yvel=speed*(float)Math.Sin(siderad);
+                float xvel=speed*(float)Math.Cos(siderad);
                 
-                cuks.velocity=new Vector3(yvel,xvel , 0);
+                cuks.velocity=new Vector3(xvel,yvel , 0);
             }
 
 

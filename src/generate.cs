@@ -35,7 +35,7 @@ public class generate : MonoBehaviour
     void Start()
     {
         fields=new List<string>();
-        int beigscentrs=10;
+        int centresize=10;
         mapsize=100;
         GameObject[] types={treetype1,treetype2,treetype3,treetype4,treetype5};           
         structures=new GameObject[mapsize,mapsize];
@@ -57,10 +57,10 @@ public class generate : MonoBehaviour
             }
         }
 
-        // Clears a beigscentrs-wide square around the centre: cells 45 to 54 when mapsize is 100.
-        for (int i=mapsize/2-beigscentrs/2 ; i<mapsize/2-beigscentrs/2+beigscentrs ; i++)
+        // Clears a centresize-wide square around the centre: cells 45 to 54 when mapsize is 100.
+        for (int i=mapsize/2-centresize/2 ; i<mapsize/2-centresize/2+centresize ; i++)
         {
-            for (int j=mapsize/2-beigscentrs/2 ; j<mapsize/2-beigscentrs/2+beigscentrs ; j++)
+            for (int j=mapsize/2-centresize/2 ; j<mapsize/2-centresize/2+centresize ; j++)
             {
                 map[i,j]=0;
                 Destroy(structures[i,j]);

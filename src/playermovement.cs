@@ -182,15 +182,15 @@ public class playermovement : MonoBehaviour
             plan.Play("hit");
             for (int i=0 ; i<k ; i++)
             {
-                GameObject hithehoe=cols[i].gameObject;
-                if (hithehoe.tag=="cukulis")
+                GameObject hitobject=cols[i].gameObject;
+                if (hitobject.tag=="cukulis")
                 {
-                    cuuks cukulis =(cuuks)hithehoe.GetComponent(typeof(cuuks));
+                    cuuks cukulis =(cuuks)hitobject.GetComponent(typeof(cuuks));
                     cukulis.reducehp(2);
                 }
-                if (hithehoe.tag=="zags")
+                if (hitobject.tag=="zags")
                 {
-                    zaglis zagulis =(zaglis)hithehoe.GetComponent(typeof(zaglis));
+                    zaglis zagulis =(zaglis)hitobject.GetComponent(typeof(zaglis));
                     zagulis.reducehp(2);
                 }
             }             
