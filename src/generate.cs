@@ -50,9 +50,9 @@ public class generate : MonoBehaviour
                 if (random<0.95f)
                 {
                     int k=(int)UnityEngine.Random.Range(0.0f,5.0f);
-                    structures[i,j]=Instantiate(types[k] as GameObject);
+                    structures[i,j]=Instantiate(types[k]);
                     map[i,j]=1;
-                    structures[i,j].transform.position=new Vector3((float)0.22f*i , (float)0.22f*j , -5f);
+                    structures[i,j].transform.position=new Vector3(0.22f*i , 0.22f*j , -5f);
                 }
             }
         }
@@ -72,10 +72,10 @@ public class generate : MonoBehaviour
         }
         
         // Starting field at (48,48), key "48048".
-        structures[mapsize/2-2,mapsize/2-2]=Instantiate(field as GameObject);
+        structures[mapsize/2-2,mapsize/2-2]=Instantiate(field);
         map[mapsize/2-2,mapsize/2-2]=2;
         fields.Add(((mapsize/2-2)*1000+(mapsize/2-2)).ToString());
-        structures[mapsize/2-2,mapsize/2-2].transform.position=new Vector3((float)0.22f*(mapsize/2-2) , (float)0.22f*(mapsize/2-2) , -2f);
+        structures[mapsize/2-2,mapsize/2-2].transform.position=new Vector3(0.22f*(mapsize/2-2) , 0.22f*(mapsize/2-2) , -2f);
         // Placement needs 0, so the four centre cells stay free; thieves walk to (50,50).
         map[49,49]=5;
 
@@ -110,8 +110,8 @@ public class generate : MonoBehaviour
     public bool addwallh(int x, int y){
         if (map[x,y]==0){
             map[x,y]=3;
-            structures[x,y]=Instantiate(wallh as GameObject);
-            structures[x,y].transform.position=new Vector3((float)0.22f*x , (float)0.22f*y , -5f);
+            structures[x,y]=Instantiate(wallh);
+            structures[x,y].transform.position=new Vector3(0.22f*x , 0.22f*y , -5f);
             return true;
         } else {
             return false;
@@ -121,8 +121,8 @@ public class generate : MonoBehaviour
     public bool addwallv(int x, int y){
         if (map[x,y]==0){
             map[x,y]=4;
-            structures[x,y]=Instantiate(wallv as GameObject);
-            structures[x,y].transform.position=new Vector3((float)0.22f*x , (float)0.22f*y , -5f);
+            structures[x,y]=Instantiate(wallv);
+            structures[x,y].transform.position=new Vector3(0.22f*x , 0.22f*y , -5f);
             return true;
         } else {
             return false;
@@ -133,8 +133,8 @@ public class generate : MonoBehaviour
     public bool addfield(int x, int y){
         if (map[x,y]==0){
             map[x,y]=2;
-            structures[x,y]=Instantiate(field as GameObject);
-            structures[x,y].transform.position=new Vector3((float)0.22f*x , (float)0.22f*y , -2f);
+            structures[x,y]=Instantiate(field);
+            structures[x,y].transform.position=new Vector3(0.22f*x , 0.22f*y , -2f);
             fields.Add((x*1000+y).ToString());
 
             return true;

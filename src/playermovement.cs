@@ -185,12 +185,12 @@ public class playermovement : MonoBehaviour
                 GameObject hitobject=cols[i].gameObject;
                 if (hitobject.tag=="cukulis")
                 {
-                    cuuks cukulis =(cuuks)hitobject.GetComponent(typeof(cuuks));
+                    cuuks cukulis =hitobject.GetComponent<cuuks>();
                     cukulis.reducehp(2);
                 }
                 if (hitobject.tag=="zags")
                 {
-                    zaglis zagulis =(zaglis)hitobject.GetComponent(typeof(zaglis));
+                    zaglis zagulis =hitobject.GetComponent<zaglis>();
                     zagulis.reducehp(2);
                 }
             }             

@@ -114,8 +114,7 @@ namespace UnityEngine
             return c;
         }
 
-        public Component GetComponent(Type type) => components.Find(type.IsInstanceOfType);
-        public T GetComponent<T>() where T : Component => (T)GetComponent(typeof(T));
+        public T GetComponent<T>() where T : Component => (T)components.Find(c => c is T);
     }
 
     public class Component : Object
@@ -123,7 +122,6 @@ namespace UnityEngine
         public GameObject gameObject;
         public Transform transform => gameObject.transform;
         public string tag => gameObject.tag;
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
     }
 
