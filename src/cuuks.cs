@@ -64,9 +64,7 @@ public class cuuks : MonoBehaviour
         y=transform.position.y;
         int xd=(int)((x+0.11)/0.22);
         int yd=(int)((y+0.11)/0.22);
-        (int a,int b)=finddest(xd,yd);
-        xg=a;
-        yg=b;
+        (xg,yg)=finddest(xd,yd);
         // Every 3 seconds, starting after 1, a living one drops back to state 0 so it retries the
         // straight path.
         InvokeRepeating("changestate", 1.0f, 3.0f);
@@ -207,9 +205,7 @@ public class cuuks : MonoBehaviour
 
             // If the goal field was eaten or removed, a new goal is picked.
             if (maphandler.fields.IndexOf((xg*1000+yg).ToString())==-1){
-            (int a,int b)=finddest(xd,yd);
-            xg=a;
-            yg=b;
+            (xg,yg)=finddest(xd,yd);
             }
 
 

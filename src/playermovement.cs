@@ -174,13 +174,12 @@ public class playermovement : MonoBehaviour
             // A fight click hits every collider in the hitbox right now for 2 damage. Eaters (4
             // HP) die in two hits, thieves (6 HP) in three.
             List<Collider2D> cols=this.hitterbox.GetColliders();
-            int k= cols.Count;
             // Holds off the walk animation for attacklength ms so the hit clip can play.
             this.attacktime=Time.time*1000;
             woosh.Play();
             plan.speed=1;
             plan.Play("hit");
-            for (int i=0 ; i<k ; i++)
+            for (int i=0 ; i<cols.Count ; i++)
             {
                 GameObject hitobject=cols[i].gameObject;
                 if (hitobject.tag=="cukulis")
@@ -286,8 +285,7 @@ public class playermovement : MonoBehaviour
             // Nearly still: the walk clip is held at its first frame.
             if (Math.Abs(player.velocity.x)+Math.Abs(player.velocity.y) <0.01)
             {
-                float phase =0f;
-                plan.Play("move", 0, phase);
+                plan.Play("move", 0, 0f);
             }
         }
         

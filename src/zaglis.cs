@@ -45,8 +45,6 @@ public class zaglis : MonoBehaviour
         speed=0.4f;
         x=transform.position.x;
         y=transform.position.y;
-        int xd=(int)((x+0.11)/0.22);
-        int yd=(int)((y+0.11)/0.22);
         // Goal is fixed at centre cell (50,50), which is world (11,11).
         xg=50;
         yg=50;
